@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class KeepScore : MonoBehaviour
+{
+    public Text score;
+    public Transform food, startPoint;
+    public float distance;
+    // Use this for initialization
+    void Awake()
+    {
+        score = gameObject.GetComponentInChildren<Text>();
+        score.gameObject.SetActive(false);
+    }
+
+    public void DisplayScore()
+    {
+        distance = (food.position - startPoint.position).magnitude;
+        score.gameObject.SetActive(true);
+    }
+}
