@@ -15,7 +15,9 @@ public class KeepScore : MonoBehaviour
 
     public void DisplayScore()
     {
+        food = FindObjectOfType<Food>().GetComponent<Transform>();
         distance = (food.position - startPoint.position).magnitude;
+        score.text = distance.ToString();
         score.gameObject.SetActive(true);
     }
 }
