@@ -99,7 +99,7 @@ public class Component : Object
 public class Transform : Component
 {
     internal readonly List<Transform> children = new();
-    public Vector3 localPosition;
+    internal Vector3 localPosition;
     public Transform parent { get; private set; }
 
     public void SetParent(Transform p)
