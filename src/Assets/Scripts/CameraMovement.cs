@@ -24,7 +24,7 @@ public class CameraMovement : MonoBehaviour
     {
         Vector3 zoom = targets[0].position - targets[1].position;
         CheckZoom(zoom);
-        middlePoint = (Vector3.Lerp(targets[0].position, targets[1].position, 0.5f)) + offset;
+        middlePoint = Vector3.Lerp(targets[0].position, targets[1].position, 0.5f) + offset;
         transform.position = Vector3.MoveTowards(transform.position, middlePoint, 0.5f);
     }
 

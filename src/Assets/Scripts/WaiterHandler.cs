@@ -112,7 +112,7 @@ public class WaiterHandler : MonoBehaviour
             if (waiters[waiterPlayerIndex].Count > waiters[i].Count)
                 waiterPlayerIndex = i;
         }
-        WaiterMovement newWaiter = (Instantiate(waiterObject, new Vector3(totalWaiters * spawnInterval, spawnHeight, 0), Quaternion.identity)).GetComponent<WaiterMovement>(); ;
+        WaiterMovement newWaiter = Instantiate(waiterObject, new Vector3(totalWaiters * spawnInterval, spawnHeight, 0), Quaternion.identity).GetComponent<WaiterMovement>();
         waiters[waiterPlayerIndex].Add(newWaiter);
         newWaiter.SetPlayerBelonging(waiterPlayerIndex);
         newWaiter.bowTie.sprite = bowTies[waiterPlayerIndex];
