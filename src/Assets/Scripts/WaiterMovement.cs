@@ -64,7 +64,7 @@ public class WaiterMovement : MonoBehaviour
         body.AddForce(new Vector2(Input.GetAxis(triggerString) * legForce, 0));
         anim.SetFloat("Walkspeed", Mathf.Abs(transform.position.x - xPos));
         xPos = transform.position.x;
-        if (food.transform.position.y < bowTie.transform.position.y)
+        if (food.position.y < bowTie.transform.position.y)
         {
             anim.SetBool("Panic", true);
         }
